@@ -1,0 +1,7 @@
+namespace MistaksInHaramin.HelperClasses
+{
+    public interface INetworkConnection
+    {
+        bool IsConnected { get; }
+    }
+}

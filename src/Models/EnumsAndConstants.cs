@@ -1,0 +1,31 @@
+namespace MistaksInHaramin.Models
+{
+	/// <summary>
+	/// Virtue is 3 here but 4 in PostType; casting between them mismatches.
+	/// </summary>
+	public enum PlaceDetailsType
+	{
+		Supplications,
+		Mistakes,
+		Rules,
+		Virtue
+	}
+
+	public enum PostType
+	{
+		Place,
+		Mistake,
+		Azkar,
+		Ahkam,
+		Virtue
+	}
+
+	public enum DataType
+	{
+		Image,
+		Video,
+		Audio,
+		Map,
+		None
+	}
+}
