@@ -84,6 +84,7 @@ namespace MistaksInHaramin
             // Must finish before any page below is built, since the pages are created from the
             // loaded content.
             await ServerHelper.InitData();
+            CashImageHelper.InitThumbsDictionary();
             HomePage = new HomePage();
             NavigationPage = new NavigationPage(HomePage)
             {

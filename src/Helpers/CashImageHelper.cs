@@ -60,7 +60,7 @@ namespace MistaksInHaramin.Helpers
             return String.Format("data:{0};base64,{1}", mineType, base64);
         }
 
-        public static ImageSource GetImageSource(Attachment attachment, PostType type, bool isThumb, bool withPlaceholder)
+        public static ImageSource GetImageSource(Attachment attachment, PostType type, bool isThumb = false, bool withPlaceholder = false)
         {
             string image = withPlaceholder ? "default_blank_image.png" : null;
             if (attachment == null)
@@ -84,7 +84,7 @@ namespace MistaksInHaramin.Helpers
             return image;
         }
 
-        public static string GetImageSourceForWebview(Attachment attachment, bool isThumb, bool withPlaceholder)
+        public static string GetImageSourceForWebview(Attachment attachment, bool isThumb = false, bool withPlaceholder = false)
         {
             // Returns an empty string rather than null here, so the page gets a string either way.
             string placeholderImage = withPlaceholder ? "default_blank_image.png" : "";

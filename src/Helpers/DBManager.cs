@@ -98,7 +98,7 @@ namespace MistaksInHaramin.Helpers
 
             // limit=0 and base64=1 ask for every attachment with its encoded data in one response,
             // hence the long timeout in CallServiceAsync.
-            var httpResult = await HttpHelper.CallServiceAsync("http://api.example/api/v2/attachments?base64=1&limit=0",HttpMethod.Get);
+            var httpResult = await HttpHelper.CallServiceAsync(Settings.ServerUrl + "/api/v2/attachments?base64=1&limit=0",HttpMethod.Get);
 
             var json_data = JObject.Parse(httpResult.ResponseAsString);
 

@@ -59,7 +59,7 @@ namespace MistaksInHaramin.Helpers
             var httpClient = new HttpClient();
             // The buffer limit and one-hour timeout allow the full base64 download of every
             // attachment.
-            httpClient.MaxResponseContentBufferSize = Int64.MaxValue;
+            httpClient.MaxResponseContentBufferSize = Int32.MaxValue;
             httpClient.Timeout = TimeSpan.FromHours(1);
             httpClient.DefaultRequestHeaders.Add("Accept", "application/json");
 

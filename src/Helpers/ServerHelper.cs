@@ -43,7 +43,7 @@ namespace MistaksInHaramin.Helpers
                 var client = new HttpClient
                 {
                     Timeout = timeSpan,
-                    MaxResponseContentBufferSize = long.MaxValue
+                    MaxResponseContentBufferSize = int.MaxValue
                 };
                 var result = await client.GetStringAsync(url);
                 if (isData)
@@ -62,7 +62,7 @@ namespace MistaksInHaramin.Helpers
                 var client = new HttpClient
                 {
                     Timeout = TimeSpan.FromMinutes(60),
-                    MaxResponseContentBufferSize = long.MaxValue
+                    MaxResponseContentBufferSize = int.MaxValue
                 };
                 var result = await client.GetAsync(url, cts);
                 if (isData)
@@ -85,8 +85,8 @@ namespace MistaksInHaramin.Helpers
         public static async Task LoadNewData()
         {
             await DBManager.InitPostsResources();
-            await LoadRemoteDataToLocalDataBase("http://api.example/api/v2/posts?relations=1&limit=0", true, TimeSpan.FromMinutes(60));
-            await LoadRemoteDataToLocalDataBase("http://api.example/api/v2/taxonomies?attachmentsList=1&limit=0&relations=1", false, TimeSpan.FromMinutes(60));
+            await LoadRemoteDataToLocalDataBase(Settings.ServerUrl + "/api/v2/posts?relations=1&limit=0", true, TimeSpan.FromMinutes(60));
+            await LoadRemoteDataToLocalDataBase(Settings.ServerUrl + "/api/v2/taxonomies?attachmentsList=1&limit=0&relations=1", false, TimeSpan.FromMinutes(60));
             await LoadOldData();
             SetTime();
         }
@@ -95,13 +95,13 @@ namespace MistaksInHaramin.Helpers
         {
             await LoadOldData();
             string lastDate = Settings.LastDate;
-            string updateUrl = string.Format("http://api.example/api/v2/posts/sync?date={0}", lastDate);
+            string updateUrl = string.Format("{0}/api/v2/posts/sync?date={1}", Settings.ServerUrl, lastDate);
             var isUpdated = false;
 
 
             try
             {
-                HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20), MaxResponseContentBufferSize = long.MaxValue };
+                HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20), MaxResponseContentBufferSize = int.MaxValue };
 
                 var result = await client.GetStringAsync(updateUrl);
                 var data = JsonConvert.DeserializeObject<Changes>(result);
@@ -140,7 +140,7 @@ namespace MistaksInHaramin.Helpers
                     await DBManager.InitPostsResources();
                 }
 
-                await LoadRemoteDataToLocalDataBase("http://api.example/api/v2/taxonomies?attachmentsList=1&limit=0&relations=1", false, TimeSpan.FromSeconds(20));
+                await LoadRemoteDataToLocalDataBase(Settings.ServerUrl + "/api/v2/taxonomies?attachmentsList=1&limit=0&relations=1", false, TimeSpan.FromSeconds(20));
                 await LoadOldData();
                 SetTime();
             }

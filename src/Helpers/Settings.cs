@@ -130,5 +130,20 @@ namespace MistaksInHaramin.Helpers
             }
         }
 
+        /// <summary>
+        /// The address of the API server, without a trailing slash.
+        /// </summary>
+        public static string ServerUrl
+        {
+            get
+            {
+                return AppSettings.GetValueOrDefault<string>("ServerUrl", "http://api.example");
+            }
+            set
+            {
+                AppSettings.AddOrUpdateValue<string>("ServerUrl", value);
+            }
+        }
+
     }
 }

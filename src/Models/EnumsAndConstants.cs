@@ -28,4 +28,18 @@ namespace MistaksInHaramin.Models
 		Map,
 		None
 	}
+
+	public static class PostTypeKey
+	{
+		public const string Place = "place";
+		public const string Mistake = "mistake";
+		public const string Azkar = "azkar";
+		public const string Ahkam = "ahkam";
+		public const string Virtue = "virtue";
+	}
+
+	public static class TaxonomyTypeKey
+	{
+		public const string Area = "area";
+	}
 }

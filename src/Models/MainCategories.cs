@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using MistaksInHaramin.HelperClasses;
 using Newtonsoft.Json;
 
 namespace MistaksInHaramin.Models
@@ -34,6 +36,24 @@ namespace MistaksInHaramin.Models
         public int? Order { get; set; }
         [JsonProperty("attachments")]
         public List<Attachment> Attachments { get; set; }
+
+        /// <summary>
+        /// True when MistakePlacesPage lists at least one place for this category in that area.
+        /// </summary>
+        public bool AnyPlaceInCagegory(int areaId)
+        {
+            return GetPlaces(areaId).Any();
+        }
+
+        /// <summary>
+        /// The places of that area to which a loaded post of this category and area is related.
+        /// </summary>
+        public List<Post> GetPlaces(int areaId)
+        {
+            var posts = App.Data.Data.Where(x => Helper.IsExistsInArray(Id, x.Taxonomies?.Category) && Helper.IsExistsInArray(areaId, x.Taxonomies?.Area)).ToList();
+            return App.Data.Data.Where(place => place.Content != null && place.Type == PostTypeKey.Place && Helper.IsExistsInArray(areaId, place.Taxonomies?.Area)
+                && posts.Any(x => Helper.IsExistsInArray(place.Id, x.Relations?.Place))).OrderBy(x => x.Order).ToList();
+        }
     }
 
     public class Attachment

@@ -1,7 +1,6 @@
 using MistaksInHaramin.Models;
 using Xamarin.Forms;
 using MistaksInHaramin.HelperClasses;
-using MistaksInHaramin.Services;
 using MistaksInHaramin.CustomControl;
 using MistaksInHaramin.Resx;
 

@@ -3,11 +3,8 @@ using System.Linq;
 using Xamarin.Forms;
 using MistaksInHaramin.HelperClasses;
 using Plugin.Settings;
-using MistaksInHaramin.Responses;
-using MistaksInHaramin.Services;
 using MistaksInHaramin.CustomControl;
 using MistaksInHaramin.Resx;
-using MistaksInHaramin.Localization;
 using MistaksInHaramin.Models;
 
 namespace MistaksInHaramin.Pages

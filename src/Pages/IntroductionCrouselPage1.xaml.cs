@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using Xamarin.Forms.PlatformConfiguration;
 using System.Threading.Tasks;
-using Xamarin.Forms.PlatformConfiguration.WindowsSpecific;
 namespace MistaksInHaramin.Pages
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace MistaksInHaramin.CustomControl
+{
+    public class CustomLabel : Label
+    {
+    }
+}
