@@ -33,7 +33,7 @@ namespace MistaksInHaramin.Tests
         {
             var root = Path.Combine(Path.GetTempPath(), "mih-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", root);
-            PhoneData = Path.Combine(root, "MistaksInHaramin");
+            PhoneData = Directory.CreateDirectory(Path.Combine(root, "MistaksInHaramin")).FullName;
             ServerData = Path.Combine(root, "server");
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), ServerData);
 
