@@ -129,6 +129,19 @@ namespace MistaksInHaramin.Tests
                 recognizer.SendTapped(view);
         }
 
+        /// <summary>
+        /// Taps an ExtendedImage and waits until its Clicked handlers have run.
+        /// </summary>
+        internal static async Task Click(CustomControl.ExtendedImage image)
+        {
+            var clicked = new TaskCompletionSource<bool>();
+            EventHandler handler = (s, e) => clicked.TrySetResult(true);
+            image.Clicked += handler;
+            Tap(image);
+            await clicked.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            image.Clicked -= handler;
+        }
+
         public static async Task TapAndWait(View view, Func<bool> condition)
         {
             Tap(view);

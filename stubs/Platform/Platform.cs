@@ -21,12 +21,23 @@ namespace Headless
         /// </summary>
         public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
+        /// <summary>
+        /// The alerts the pages displayed, in order; each is answered with its cancel button.
+        /// </summary>
+        public static List<AlertArguments> Alerts { get; } = new List<AlertArguments>();
+
         public static void Init()
         {
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
             Ticker.SetDefault(new NoAnimationTicker());
             DependencyService.Register<SystemResourcesProvider>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(Alerts, Page.AlertSignalName, (page, alert) =>
+            {
+                Console.WriteLine("alert: " + alert.Title + ": " + alert.Message);
+                Alerts.Add(alert);
+                alert.SetResult(false);
+            });
         }
 
         /// <summary>
@@ -49,13 +60,13 @@ namespace Headless
             {
                 var stack = application.NavigationProxy.ModalStack;
                 (stack.Count > 1 ? stack[stack.Count - 2] : application.MainPage).SendDisappearing();
-                e.Modal.SendAppearing();
+                Appear(e.Modal);
             };
             application.ModalPopped += (s, e) =>
             {
                 e.Modal.SendDisappearing();
                 var stack = application.NavigationProxy.ModalStack;
-                (stack.Count > 0 ? stack[stack.Count - 1] : application.MainPage).SendAppearing();
+                Appear(stack.Count > 0 ? stack[stack.Count - 1] : application.MainPage);
             };
             application.SendStart();
             Show(application.MainPage);
@@ -70,21 +81,33 @@ namespace Headless
                     var stack = navigationPage.Navigation.NavigationStack;
                     if (stack.Count > 1)
                         stack[stack.Count - 2].SendDisappearing();
-                    e.Page.SendAppearing();
+                    Appear(e.Page);
                 };
                 navigationPage.Popped += (s, e) =>
                 {
                     e.Page.SendDisappearing();
-                    navigationPage.CurrentPage.SendAppearing();
+                    Appear(navigationPage.CurrentPage);
                 };
                 navigationPage.PoppedToRoot += (s, e) =>
                 {
                     foreach (var popped in ((PoppedToRootEventArgs)e).PoppedPages)
                         popped.SendDisappearing();
-                    navigationPage.CurrentPage.SendAppearing();
+                    Appear(navigationPage.CurrentPage);
                 };
             }
-            page?.SendAppearing();
+            if (page != null)
+                Appear(page);
+        }
+
+        /// <summary>
+        /// A page on screen has a renderer, so its alerts are shown.
+        /// </summary>
+        static void Appear(Page page)
+        {
+            page.IsPlatformEnabled = true;
+            if (page is IPageContainer<Page> container && container.CurrentPage != null)
+                container.CurrentPage.IsPlatformEnabled = true;
+            page.SendAppearing();
         }
 
         class PlatformServices : IPlatformServices
