@@ -94,6 +94,8 @@ namespace MistaksInHaramin.Models
             {
                 var media = Post.media;
                 var attachments = Post.Content.ar.Attachments;
+                // The page is reused, so the previous post's clip is dropped first.
+                MediaSource = null;
                 // Order matters here. Image attachments below override the type set from media.
                 // MediaSource still keeps the clip link, so a clip is embedded anyway.
                 if (media != null && media.Count > 0)
