@@ -24,9 +24,10 @@ namespace MistaksInHaramin.Tests
         public async Task FirstStartOnlineDownloadsEverythingAndFinishesTheWelcome()
         {
             ClearSettings();
-            var app = await Task.Run(() => MistaksInHaramin.Start.Program.StartApp(ServerUrl));
+            // The App constructor returns at the first download, so the welcome still says so.
+            var (app, welcomeText) = await Task.Run(() => (MistaksInHaramin.Start.Program.StartApp(ServerUrl), WelcomePage.MakkaPage.ViewModel.DescriptionText));
             Assert.IsType<CarouselPage>(app.MainPage);
-            Assert.Equal(AppResources.DataIsDownloading, WelcomePage.MakkaPage.ViewModel.DescriptionText);
+            Assert.Equal(AppResources.DataIsDownloading, welcomeText);
 
             await Eventually(() => WelcomePage.MakkaPage.ViewModel.IsVisibleButton);
 
