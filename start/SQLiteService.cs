@@ -12,7 +12,7 @@ namespace MistaksInHaramin.Start
     {
         public SQLiteConnection GetConnection(string fileName)
         {
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MistaksInHaramin");
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "MistaksInHaramin");
             Directory.CreateDirectory(folder);
             return new SQLiteConnection(Path.Combine(folder, fileName));
         }

@@ -32,8 +32,9 @@ namespace MistaksInHaramin.Tests
         internal static void Init()
         {
             var root = Path.Combine(Path.GetTempPath(), "mih-tests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", root);
-            PhoneData = Directory.CreateDirectory(Path.Combine(root, "MistaksInHaramin")).FullName;
+            // The phone's data folder does not exist yet: the app makes it.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(root, "phone"));
+            PhoneData = Path.Combine(root, "phone", "MistaksInHaramin");
             ServerData = Path.Combine(root, "server");
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), ServerData);
 
@@ -62,7 +63,9 @@ namespace MistaksInHaramin.Tests
         /// </summary>
         public static void ClearSettings()
         {
-            File.Delete(Path.Combine(PhoneData, "settings.json"));
+            var path = Path.Combine(PhoneData, "settings.json");
+            if (File.Exists(path))
+                File.Delete(path);
         }
 
         /// <summary>

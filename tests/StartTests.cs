@@ -36,12 +36,13 @@ namespace MistaksInHaramin.Tests
             Assert.True(WelcomePage.MadinaPage.ViewModel.IsVisibleButton);
             Assert.NotEmpty(DBManager.GetImageBase64("http://api.example/uploads/makkah_kaaba.png"));
             Assert.NotEmpty(DBManager.GetThumbBase64("http://api.example/uploads/thumbs/madinah_baqi.png"));
-            Assert.Equal(18, JsonConvert.DeserializeObject<JsonDataFromApi>(Settings.PostsData).Data.Count);
+            Assert.Equal(19, JsonConvert.DeserializeObject<JsonDataFromApi>(Settings.PostsData).Data.Count);
             Assert.Equal(5, JsonConvert.DeserializeObject<MainCategories>(Settings.CategroyData).CategoryList.Count);
             Assert.InRange(long.Parse(Settings.LastDate), DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             Assert.Equal("مكة المكرمة", App.Makka.Contents.ar.Title);
             Assert.NotNull(App.HomePage);
             Assert.NotNull(App.DetailPostPage);
+            Assert.All(new[] { "settings.json", DBManager.ImageFileName, DBManager.ThumFileName }, x => Assert.True(File.Exists(Path.Combine(PhoneData, x)), x));
         }
 
         [Fact]
@@ -88,7 +89,7 @@ namespace MistaksInHaramin.Tests
 
             await Launch(online: false);
 
-            Assert.Equal(18, App.Data.Data.Count);
+            Assert.Equal(19, App.Data.Data.Count);
             Assert.Equal("مدينة رسول الله صلى الله عليه وسلم ومهاجره.", WelcomePage.MadinaPage.ViewModel.DescriptionText);
             Assert.Same(App.Makka, App.MakkaPage.CustomMainGrid.Area);
         }

@@ -30,7 +30,7 @@ namespace Plugin.Settings
             {
                 get
                 {
-                    var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MistaksInHaramin");
+                    var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "MistaksInHaramin");
                     Directory.CreateDirectory(folder);
                     return Path.Combine(folder, "settings.json");
                 }
