@@ -21,7 +21,7 @@ namespace MistaksInHaramin.Tests
         public static int ShownPlaceId => One<PlaceDetailsGrid>(App.PlaceDetailsPage).ViewModel.Place.Id;
 
         [Theory]
-        [InlineData(true, "مكة المكرمة", "Makkah_Full.jpg", "أحب البلاد إلى الله، فيها المسجد الحرام والكعبة المشرفة.", new[] { 11, 10, 12 })]
+        [InlineData(true, "مكة المكرمة", "Makkah_Full.jpg", "أحب البلاد إلى الله، فيها المسجد الحرام والكعبة المشرفة.", new[] { 11, 10, 12, 13 })]
         [InlineData(false, "المدينة المنورة", "almadina_full.jpg", "مدينة رسول الله صلى الله عليه وسلم ومهاجره.", new[] { 20, 21 })]
         public async Task TheAreaPageShowsItsTextImagesAndPlacesInOrder(bool makkah, string title, string image, string slider, int[] placeIds)
         {

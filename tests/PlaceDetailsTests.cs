@@ -110,6 +110,21 @@ namespace MistaksInHaramin.Tests
         }
 
         [Fact]
+        public async Task APlaceWithOnlyAMapPictureHidesThePreviousPlacesMapButton()
+        {
+            var navigation = await OpenPlace(1);
+            await Click(images[MapSwitch]);
+            Assert.True(images[EnlargeMap].IsVisible);
+            await navigation.PopAsync();
+
+            await TapAndWait(All<PlaceGrid>(App.MakkaPage)[3], () => CurrentPage == App.PlaceDetailsPage);
+            var viewModel = grid.ViewModel;
+            Assert.Equal("مزدلفة", viewModel.Title);
+            Assert.Same(viewModel.MapSource, viewModel.Image);
+            Assert.False(images[EnlargeMap].IsVisible);
+        }
+
+        [Fact]
         public async Task TheMapButtonOpensTheMapOnlineAndAlertsOffline()
         {
             await OpenPlace(1);

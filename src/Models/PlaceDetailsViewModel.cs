@@ -295,13 +295,12 @@ namespace MistaksInHaramin.Models
             ImageButtonIcon = "image_icon_green_bg.png";
             MapButtonIcon = "detail_map_icon_orange.png";
             WebViewButtonIcon = "detail_video_icon_green.png";
-            // IsImage stays true because the map picture shares the image view. IsMapCoordinate is
-            // set only when coordinates exist; otherwise it keeps its last value.
+            // IsImage stays true because the map picture shares the image view. The enlarge-map
+            // button shows only when the place has coordinates.
             IsImage = true;
             IsWebView = false;
             Image = MapSource;
-            if (HasCoordinate())
-                IsMapCoordinate = true;
+            IsMapCoordinate = HasCoordinate();
         }
         public void ShowVideo()
         {
