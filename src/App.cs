@@ -84,6 +84,9 @@ namespace MistaksInHaramin
             // Must finish before any page below is built, since the pages are created from the
             // loaded content.
             await ServerHelper.InitData();
+            // With no data stored or downloaded there is nothing to build: the welcome stays.
+            if (Data == null || Categroies == null)
+                return;
             CashImageHelper.InitThumbsDictionary();
             HomePage = new HomePage();
             NavigationPage = new NavigationPage(HomePage)

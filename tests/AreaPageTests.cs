@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using MistaksInHaramin.CustomControl;
 using MistaksInHaramin.Helpers;
@@ -42,6 +44,32 @@ namespace MistaksInHaramin.Tests
             await navigation.PushAsync(page);
             await TapAndWait(tiles[1], () => CurrentPage == App.PlaceDetailsPage);
             Assert.Equal(placeIds[1], ShownPlaceId);
+        }
+
+        [Fact]
+        public async Task APlaceTileShowsTheBlankPictureWithoutAThumbnailAndTheSharedOneWithASharedThumbnail()
+        {
+            var postsFile = Path.Combine(ServerData, "posts.json");
+            var original = File.ReadAllText(postsFile);
+            try
+            {
+                var posts = JsonNode.Parse(original).AsArray();
+                JsonNode FirstAttachment(int id) => posts.Single(x => (int)x["id"] == id)["content"]["ar"]["attachments"][0];
+                FirstAttachment(13)["thumbnailLink"] = null;
+                FirstAttachment(12)["thumbnailLink"] = (string)FirstAttachment(11)["thumbnailLink"];
+                File.WriteAllText(postsFile, posts.ToJsonString());
+
+                await StartAtHome();
+
+                var tiles = All<PlaceGrid>(App.MakkaPage.CustomMainGrid.ScrollPlacesTab);
+                Assert.Same(tiles[0].ViewModel.ImageSource, tiles[2].ViewModel.ImageSource);
+                Assert.Equal("default_blank_image.png", ((FileImageSource)tiles[3].ViewModel.ImageSource).File);
+            }
+            finally
+            {
+                File.WriteAllText(postsFile, original);
+                ClearSettings();
+            }
         }
 
         [Fact]

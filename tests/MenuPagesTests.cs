@@ -8,6 +8,7 @@ using MistaksInHaramin.Pages;
 using MistaksInHaramin.Resx;
 using MistaksInHaramin.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 using static MistaksInHaramin.Tests.AppHost;
 
@@ -48,6 +49,81 @@ namespace MistaksInHaramin.Tests
             searchBar.OnSearchButtonPressed();
             await Eventually(() => CurrentPage is SearchPage);
             Assert.False(One<SearchBar>(CurrentPage).IsVisible);
+        }
+
+        /// <summary>
+        /// Holds every animation until Release, as a press's 100 ms bounce lasts on a phone.
+        /// </summary>
+        class HeldTicker : Ticker
+        {
+            public override bool SystemEnabled => true;
+
+            protected override void EnableTimer()
+            {
+            }
+
+            protected override void DisableTimer()
+            {
+            }
+
+            public void Release()
+            {
+                for (var i = 0; i < 50; i++)
+                    SendSignals(16);
+            }
+        }
+
+        /// <summary>
+        /// Taps the row a second time while the first tap's press animation still runs.
+        /// </summary>
+        static async Task TapTwiceQuickly(View row, BasicLayout page, Page opened)
+        {
+            var animationsOff = Ticker.Default;
+            var ticker = new HeldTicker();
+            Ticker.SetDefault(ticker);
+            try
+            {
+                Tap(row);
+                Assert.True(page.OverlayGrid.IsVisible);
+                Tap(row);
+                ticker.Release();
+            }
+            finally
+            {
+                Ticker.SetDefault(animationsOff);
+            }
+            await Eventually(() => CurrentPage == opened);
+        }
+
+        [Fact]
+        public async Task EachKindOfRowTakesOnlyTheFirstOfTwoQuickTaps()
+        {
+            var navigation = await StartAtHome();
+            await navigation.PushAsync(App.AzkarPage);
+            await TapTwiceQuickly(All<DetailRowCategoryGrid>(App.AzkarPage)[0], App.AzkarPage, App.DetailPostPage);
+            Assert.Equal(new Page[] { App.HomePage, App.AzkarPage, App.DetailPostPage }, navigation.Navigation.NavigationStack);
+
+            await navigation.PopToRootAsync();
+            await navigation.PushAsync(App.MakkaPage);
+            await TapAndWait(All<PlaceGrid>(App.MakkaPage)[1], () => CurrentPage == App.PlaceDetailsPage);
+            var azkar = One<PlaceDetailsGrid>(App.PlaceDetailsPage).FindByName<StackLayout>("azkarStackLayout").Children[1];
+            await TapTwiceQuickly(azkar, App.PlaceDetailsPage, App.DetailPostPage);
+            Assert.Equal(new Page[] { App.HomePage, App.MakkaPage, App.PlaceDetailsPage, App.DetailPostPage }, navigation.Navigation.NavigationStack);
+
+            await navigation.PopToRootAsync();
+            await navigation.PushAsync(App.MakkaPage);
+            App.MakkaPage.CustomMainGrid.FindByName<Button>("buttonMistakesTab").SendClicked();
+            await TapAndWait(All<DetailRowMistakeGrid>(App.MakkaPage)[0], () => CurrentPage is MistakePlacesPage);
+            var mistakePlaces = (MistakePlacesPage)CurrentPage;
+            await TapTwiceQuickly(All<DetailRowCircleImageGrid>(mistakePlaces)[0], mistakePlaces, App.DetailPostPage);
+            Assert.Equal(new Page[] { App.HomePage, App.MakkaPage, mistakePlaces, App.DetailPostPage }, navigation.Navigation.NavigationStack);
+
+            await navigation.PopToRootAsync();
+            Settings.Favorite = "";
+            Favorite.AddToFavofite(10);
+            var favorites = (FavoritePage)await Open(1);
+            await TapTwiceQuickly(One<DetailRowFavoriteGrid>(favorites), favorites, App.PlaceDetailsPage);
+            Assert.Equal(new Page[] { App.HomePage, App.PlaceDetailsPage }, navigation.Navigation.NavigationStack);
         }
 
         [Fact]

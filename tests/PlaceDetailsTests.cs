@@ -122,6 +122,14 @@ namespace MistaksInHaramin.Tests
             Assert.Equal("مزدلفة", viewModel.Title);
             Assert.Same(viewModel.MapSource, viewModel.Image);
             Assert.False(images[EnlargeMap].IsVisible);
+
+            // Coordinates that are empty or not numbers are none either.
+            var place = App.Data.Data.Single(x => x.Id == 13);
+            place.Latitude = "";
+            place.Longitude = "شمال";
+            await viewModel.Init(place);
+            Assert.Same(viewModel.MapSource, viewModel.Image);
+            Assert.False(images[EnlargeMap].IsVisible);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using MistaksInHaramin.Helpers;
@@ -46,6 +47,42 @@ namespace MistaksInHaramin.Tests
         }
 
         [Fact]
+        public async Task AFirstStartThatGetsNoDataKeepsTheWelcomeAndTheNextStartDownloadsEverything()
+        {
+            ClearSettings();
+            var app = await Task.Run(() => MistaksInHaramin.Start.Program.StartApp(null));
+            await app.InitApp();
+            Assert.Null(App.Data);
+            Assert.False(WelcomePage.MakkaPage.ViewModel.IsVisibleButton);
+
+            // Online, but the posts fail to download.
+            var posts = new HttpListener();
+            posts.Prefixes.Add(ServerUrl + "/api/v2/posts/");
+            posts.Start();
+            _ = Task.Run(async () =>
+            {
+                var context = await posts.GetContextAsync();
+                context.Response.StatusCode = 503;
+                context.Response.Close();
+            });
+            try
+            {
+                Headless.NetworkConnection.Connected = true;
+                Settings.ServerUrl = ServerUrl;
+                await ServerHelper.InitData();
+            }
+            finally
+            {
+                posts.Close();
+            }
+            Assert.Null(App.Data);
+            Assert.Equal("", Settings.LastDate);
+
+            await Launch();
+            Assert.Equal(19, App.Data.Data.Count);
+        }
+
+        [Fact]
         public async Task ALaterStartAppliesTheServersChanges()
         {
             ClearSettings();
@@ -77,6 +114,35 @@ namespace MistaksInHaramin.Tests
             finally
             {
                 File.WriteAllText(postsFile, original);
+                ClearSettings();
+            }
+        }
+
+        [Fact]
+        public async Task ALaterStartKeepsThePicturesWhenTheirDownloadFails()
+        {
+            ClearSettings();
+            await Launch();
+            var postsFile = Path.Combine(ServerData, "posts.json");
+            var taxonomiesFile = Path.Combine(ServerData, "taxonomies.json");
+            var (originalPosts, originalTaxonomies) = (File.ReadAllText(postsFile), File.ReadAllText(taxonomiesFile));
+            try
+            {
+                var posts = JsonNode.Parse(originalPosts).AsArray();
+                posts.Single(x => (int)x["id"] == 101)["updatedAt"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 5;
+                File.WriteAllText(postsFile, posts.ToJsonString());
+                // The server reads the taxonomies for the attachments too, so their route fails.
+                File.WriteAllText(taxonomiesFile, "");
+
+                await Launch();
+
+                Assert.NotEmpty(DBManager.GetImageBase64("http://api.example/uploads/makkah_kaaba.png"));
+                Assert.NotEmpty(DBManager.GetThumbBase64("http://api.example/uploads/thumbs/madinah_baqi.png"));
+            }
+            finally
+            {
+                File.WriteAllText(postsFile, originalPosts);
+                File.WriteAllText(taxonomiesFile, originalTaxonomies);
                 ClearSettings();
             }
         }

@@ -40,14 +40,14 @@ namespace MistaksInHaramin.CustomControl
                     return;
                 }
                 
-                //animate row with tap animation
-                await this.ScaleTo(0.95, 50, Easing.CubicOut);
-                // The two 50 ms scale steps run before the overlay is shown, so taps during this
-                // 100 ms window are not yet blocked.
-                await this.ScaleTo(1.0, 50, Easing.CubicIn);
-                
                 //hiding grid, from raising event when another grid is busy animating
                 page.OverlayGrid.IsVisible = true;
+
+                //animate row with tap animation
+                await this.ScaleTo(0.95, 50, Easing.CubicOut);
+                // The overlay is shown before the two 50 ms scale steps, so taps during this
+                // 100 ms window are already blocked.
+                await this.ScaleTo(1.0, 50, Easing.CubicIn);
 
                 //the type of the item 
                 if(post.Type == "place")

@@ -52,12 +52,12 @@ namespace MistaksInHaramin.CustomControl
             {
                 if (!page.OverlayGrid.IsVisible)
                 {
+                    // Shown before the animation and navigating so further taps are blocked; this
+                    // handler never hides it again.
+                    page.OverlayGrid.IsVisible = true;
+
                     await this.ScaleTo(0.95, 50, Easing.CubicOut);
                     await this.ScaleTo(1, 50, Easing.CubicIn);
-
-                    // Shown before navigating so further taps are blocked; this handler never
-                    // hides it again.
-                    page.OverlayGrid.IsVisible = true;
 
                     // The mistake lookup needs both Area and MistakeCategory set after
                     // construction; otherwise the place details open.

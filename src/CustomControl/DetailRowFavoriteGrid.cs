@@ -34,11 +34,11 @@ namespace MistaksInHaramin.CustomControl
                 {
                     return;
                 }
+		        // Shown before the press animation, so a second tap during the 100 ms bounce
+		        // is blocked too.
+		        page.OverlayGrid.IsVisible = true;
                 await this.ScaleTo(0.95, 50, Easing.CubicOut);
                 await this.ScaleTo(1, 50, Easing.CubicIn);
-		        // Shown only after the press animation, so a second tap during the 100 ms bounce
-		        // is not blocked.
-		        page.OverlayGrid.IsVisible = true;
 		        Device.BeginInvokeOnMainThread(async () =>
 		        {
                     App.SetNotBack();

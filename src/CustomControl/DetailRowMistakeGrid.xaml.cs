@@ -32,12 +32,11 @@ namespace MistaksInHaramin.CustomControl
                 // return here, so rapid taps cannot open several pages.
                 if (page.OverlayGrid.IsVisible)
                     return;
+                // Set before the animation, so a second tap during those 100 ms is stopped by
+                // the check; the overlay is never hidden here.
+                page.OverlayGrid.IsVisible = true;
                  await this.ScaleTo(0.95, 50, Easing.CubicOut);
                  await this.ScaleTo(1, 50, Easing.CubicIn);
-
-                // Set only after the animation, so a second tap during those 100 ms still gets
-                // past the check; the overlay is never hidden here.
-                page.OverlayGrid.IsVisible = true;
 
                 await Application.Current.MainPage.Navigation.PushAsync(new MistakePlacesPage(cat, area));
             };

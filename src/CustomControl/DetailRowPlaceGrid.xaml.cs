@@ -25,11 +25,11 @@ namespace MistaksInHaramin.CustomControl
                 if (page.OverlayGrid.IsVisible)
                     return;
                 
+                // The overlay is shown before the animation and navigating; it is never hidden
+                // here, so the page must hide it to re-enable the row.
+                page.OverlayGrid.IsVisible = true;
                 await this.ScaleTo(0.95, 50, Easing.CubicOut);
                 await this.ScaleTo(1, 50, Easing.CubicIn);
-                // The overlay is shown before navigating; it is never hidden here, so the page
-                // must hide it to re-enable the row.
-                page.OverlayGrid.IsVisible = true;
 				// The detail page is shared, so it is refilled with this row's post before every
 				// push.
 				App.DetailPostPage.Init (viewModel.Post);

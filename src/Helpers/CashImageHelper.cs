@@ -35,9 +35,10 @@ namespace MistaksInHaramin.Helpers
                     imageSource = GetImageSourceBase64(item.ImageThumbBase64);
                 }
 
-                // Add throws on a duplicate or null ImageLink, so two rows sharing a thumbnail
-                // link abort the whole load.
-                ThumbsDictionary.Add(item.ImageLink,imageSource);
+                // A row without a link is skipped, and of rows sharing a link the first wins, as
+                // in GetThumbBase64.
+                if (item.ImageLink != null && !ThumbsDictionary.ContainsKey(item.ImageLink))
+                    ThumbsDictionary.Add(item.ImageLink,imageSource);
             }
         }
 
@@ -71,7 +72,7 @@ namespace MistaksInHaramin.Helpers
                 ImageSource val = "default_blank_image.png";
                 // TryGetValue overwrites val with null on a miss, so the initial placeholder is
                 // lost and the next line restores it.
-                ThumbsDictionary.TryGetValue(attachment.ThumbnailLink1, out val);
+                ThumbsDictionary.TryGetValue(attachment.ThumbnailLink1 ?? "", out val);
                 return val != null ? val : "default_blank_image.png";
             }
 
@@ -134,7 +135,7 @@ namespace MistaksInHaramin.Helpers
                
 
                 ImageSource val = "default_blank_image.png";
-                ThumbsDictionary.TryGetValue(attach.ThumbnailLink1, out val);
+                ThumbsDictionary.TryGetValue(attach.ThumbnailLink1 ?? "", out val);
                 return val!=null? val : "default_blank_image.png";
             }
 

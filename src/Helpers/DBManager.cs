@@ -82,11 +82,19 @@ namespace MistaksInHaramin.Helpers
         }
 
         /// <summary>
-        /// Both tables are emptied before the download, so if the request or parsing fails the app
-        /// is left with no cached pictures.
+        /// Both tables are emptied only after the download has succeeded and parsed, so if the
+        /// request or parsing fails, it throws and the cached pictures stay.
         /// </summary>
         public static async Task InitPostsResources()
         {
+            // limit=0 and base64=1 ask for every attachment with its encoded data in one response,
+            // hence the long timeout in CallServiceAsync.
+            var httpResult = await HttpHelper.CallServiceAsync(Settings.ServerUrl + "/api/v2/attachments?base64=1&limit=0",HttpMethod.Get);
+            if (httpResult.StatusCode != System.Net.HttpStatusCode.OK)
+                throw new HttpRequestException(httpResult.ResponseAsString);
+
+            var json_data = JObject.Parse(httpResult.ResponseAsString);
+
             var imagesTabel = DependencyService.Get<ISQLite>().GetConnection(ImageFileName);
                 imagesTabel.CreateTable<ImageEntity>();
                 imagesTabel.Table<ImageEntity>().Delete(x => true);
@@ -95,12 +103,6 @@ namespace MistaksInHaramin.Helpers
             var thumbTabel = DependencyService.Get<ISQLite>().GetConnection(ThumFileName);
                 thumbTabel.CreateTable<ThumbEntity>();
                 thumbTabel.Table<ThumbEntity>().Delete(x => true);
-
-            // limit=0 and base64=1 ask for every attachment with its encoded data in one response,
-            // hence the long timeout in CallServiceAsync.
-            var httpResult = await HttpHelper.CallServiceAsync(Settings.ServerUrl + "/api/v2/attachments?base64=1&limit=0",HttpMethod.Get);
-
-            var json_data = JObject.Parse(httpResult.ResponseAsString);
 
             foreach (var item in json_data["data"])
             {

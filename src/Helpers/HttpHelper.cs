@@ -80,7 +80,7 @@ namespace MistaksInHaramin.Helpers
                 result = await httpClient.GetAsync(uri);
 
             else if (httpMethod == HttpMethod.Put)
-                result = httpClient.PutAsync(uri, content).Result;
+                result = await httpClient.PutAsync(uri, content);
 
             else if (httpMethod == HttpMethod.Delete)
                 result = await httpClient.DeleteAsync(uri);

@@ -88,7 +88,10 @@ namespace MistaksInHaramin.Helpers
             await LoadRemoteDataToLocalDataBase(Settings.ServerUrl + "/api/v2/posts?relations=1&limit=0", true, TimeSpan.FromMinutes(60));
             await LoadRemoteDataToLocalDataBase(Settings.ServerUrl + "/api/v2/taxonomies?attachmentsList=1&limit=0&relations=1", false, TimeSpan.FromMinutes(60));
             await LoadOldData();
-            SetTime();
+            // Only a download that brought both posts and categories counts as the first sync;
+            // otherwise the next start downloads everything again.
+            if (App.Data != null && App.Categroies != null)
+                SetTime();
         }
 
         public static async Task CheckForUpdates()
@@ -155,9 +158,10 @@ namespace MistaksInHaramin.Helpers
             App.Categroies = JsonConvert.DeserializeObject<MainCategories>(Settings.CategroyData);
             App.Data = JsonConvert.DeserializeObject<JsonDataFromApi>(Settings.PostsData);
 
-            var area = App.Categroies.CategoryList.Where(x => x.Type == TaxonomyTypeKey.Area);
-            App.Makka = area.FirstOrDefault(x => x.Contents.ar.Title == AppResources.Makkah);
-            App.Madina = area.FirstOrDefault(x => x.Contents.ar.Title != AppResources.Makkah);
+            // Nothing is stored before the first download, so the data and the areas stay null.
+            var area = App.Categroies?.CategoryList.Where(x => x.Type == TaxonomyTypeKey.Area);
+            App.Makka = area?.FirstOrDefault(x => x.Contents.ar.Title == AppResources.Makkah);
+            App.Madina = area?.FirstOrDefault(x => x.Contents.ar.Title != AppResources.Makkah);
         }
 
 

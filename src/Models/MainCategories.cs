@@ -159,7 +159,7 @@ namespace MistaksInHaramin.Models
 
         public override int GetHashCode()
         {
-            return this.Id;
+            return this.Title?.GetHashCode() ?? 0;
         }
 
         public override bool Equals(object obj)
@@ -179,7 +179,7 @@ namespace MistaksInHaramin.Models
             if ((object)other == null)
                 return false;
 
-            return Title.Equals(other.Title);
+            return string.Equals(Title, other.Title);
         }
     }
 

@@ -272,9 +272,9 @@ namespace MistaksInHaramin.Models
 
         public bool HasCoordinate()
         {
-            // Only checks that both strings are present. Init still parses them, so non-numeric
-            // text would throw there.
-            if (place != null && place.Latitude != null && place.Longitude != null)
+            // Both strings must be numbers, as Init parses them; missing, empty or other text means
+            // no coordinate.
+            if (place != null && double.TryParse(place.Latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out _) && double.TryParse(place.Longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out _))
                 return true;
             else
                 return false;

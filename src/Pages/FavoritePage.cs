@@ -80,7 +80,7 @@ namespace MistaksInHaramin.Pages
             bool isOneCOlor = true;
             StackLayout sOut = new StackLayout();
 
-            if (App.Data.Data != null)
+            if (App.Data?.Data != null)
                 foreach (int favItem in Favorite.FavoritList)
                 {
                     Post post = App.Data.Data.FirstOrDefault(x => x.Id == favItem);

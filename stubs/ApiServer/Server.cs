@@ -133,7 +133,7 @@ namespace ApiServer
                     ["link"] = link,
                     ["base64"] = Base64(Path.Combine(dataFolder, "images", FileName(link))),
                     ["thumbnailLink"] = thumbnailLink,
-                    ["thumbnailBase64"] = Base64(Path.Combine(dataFolder, "thumbs", FileName(thumbnailLink)))
+                    ["thumbnailBase64"] = thumbnailLink == null ? null : Base64(Path.Combine(dataFolder, "thumbs", FileName(thumbnailLink)))
                 });
             }
             return result;
