@@ -39,7 +39,7 @@ namespace MistaksInHaramin.Tests
             var tiles = All<PlaceGrid>(grid.ScrollPlacesTab);
             var places = placeIds.Select(id => App.Data.Data.Single(x => x.Id == id)).ToList();
             Assert.Equal(places.Select(x => x.Content.ar.Title), tiles.Select(x => x.ViewModel.Title));
-            Assert.Same(CashImageHelper.ThumbsDictionary[places[0].Content.ar.Attachments[0].ThumbnailLink1], tiles[0].ViewModel.ImageSource);
+            Assert.Same(CashImageHelper.ThumbsDictionary[places[0].Content.ar.Attachments[0].ThumbnailLink], tiles[0].ViewModel.ImageSource);
 
             await navigation.PushAsync(page);
             await TapAndWait(tiles[1], () => CurrentPage == App.PlaceDetailsPage);

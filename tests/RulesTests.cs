@@ -119,7 +119,7 @@ namespace MistaksInHaramin.Tests
             Assert.Equal(2, post.Order);
             Assert.Equal("21.4", post.Latitude);
             Assert.Equal("d", post.Content.ar.CurrentDescription);
-            Assert.Equal("tl", post.Content.ar.Attachments[0].ThumbnailLink1);
+            Assert.Equal("tl", post.Content.ar.Attachments[0].ThumbnailLink);
             Assert.Equal(new[] { 3 }, post.Taxonomies.Category);
             Assert.Equal(new[] { -1 }, post.Taxonomies.Area);
             Assert.Equal(new[] { 10 }, post.Relations.Place);

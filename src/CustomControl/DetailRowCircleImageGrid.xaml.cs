@@ -32,7 +32,7 @@ namespace MistaksInHaramin.CustomControl
             string desc = HelperClass.StringEx.CutString(post.Content.ar.CurrentDescription, 40);
             // Prefers the first attachment whose link does not contain "map", falling back to the
             // first attachment of any kind; null when there are none.
-            Attachment resultAtt = post?.Content?.ar?.Attachments?.FirstOrDefault(x => !x.Link1.ToLower().Contains("map")) ?? post?.Content?.ar?.Attachments?.FirstOrDefault();
+            Attachment resultAtt = post?.Content?.ar?.Attachments?.FirstOrDefault(x => !x.Link.ToLower().Contains("map")) ?? post?.Content?.ar?.Attachments?.FirstOrDefault();
             var imageSource = CashImageHelper.GetImageSource(resultAtt, PostType.Place, true, true);
 
             ViewModel = new DetailRowViewModel

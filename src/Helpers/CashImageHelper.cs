@@ -72,13 +72,13 @@ namespace MistaksInHaramin.Helpers
                 ImageSource val = "default_blank_image.png";
                 // TryGetValue overwrites val with null on a miss, so the initial placeholder is
                 // lost and the next line restores it.
-                ThumbsDictionary.TryGetValue(attachment.ThumbnailLink1 ?? "", out val);
+                ThumbsDictionary.TryGetValue(attachment.ThumbnailLink ?? "", out val);
                 return val != null ? val : "default_blank_image.png";
             }
 
             // Full images are read from the database on every call; only thumbs are held in
             // memory.
-            var imageBase64 = DBManager.GetImageBase64(attachment.Link1);
+            var imageBase64 = DBManager.GetImageBase64(attachment.Link);
             if (!string.IsNullOrEmpty(imageBase64))
                 return GetImageSourceBase64(imageBase64);
 
@@ -96,14 +96,14 @@ namespace MistaksInHaramin.Helpers
             {
                 // Thumbs go to the database here rather than ThumbsDictionary because the page
                 // needs the raw base64 text, not an ImageSource.
-                var imageBase64 = DBManager.GetThumbBase64(attachment.ThumbnailLink1);
+                var imageBase64 = DBManager.GetThumbBase64(attachment.ThumbnailLink);
                 if (!string.IsNullOrEmpty(imageBase64))
                     return GetImageSourceBase64ForWebView(imageBase64, attachment.FileName);
 
                 return placeholderImage;
             }
 
-            var base64 = DBManager.GetImageBase64(attachment.Link1);
+            var base64 = DBManager.GetImageBase64(attachment.Link);
             if (!string.IsNullOrEmpty(base64))
                 return  GetImageSourceBase64ForWebView(base64, attachment.FileName);
 
@@ -117,9 +117,9 @@ namespace MistaksInHaramin.Helpers
             // Makka pictures are recognised by "makkah_" in the link; any other area looks for
             // "madinah_".
             if (area ==App.Makka)
-                attach = cat.Attachments?.FirstOrDefault(x => x.Link1.Contains("makkah_"));
+                attach = cat.Attachments?.FirstOrDefault(x => x.Link.Contains("makkah_"));
             else
-                attach = cat.Attachments?.FirstOrDefault(x => x.Link1.Contains("madinah_"));
+                attach = cat.Attachments?.FirstOrDefault(x => x.Link.Contains("madinah_"));
 
             // Falls back to the first attachment of any city, so a category with pictures always
             // shows one.
@@ -135,11 +135,11 @@ namespace MistaksInHaramin.Helpers
                
 
                 ImageSource val = "default_blank_image.png";
-                ThumbsDictionary.TryGetValue(attach.ThumbnailLink1 ?? "", out val);
+                ThumbsDictionary.TryGetValue(attach.ThumbnailLink ?? "", out val);
                 return val!=null? val : "default_blank_image.png";
             }
 
-            var imageBase64 = DBManager.GetImageBase64(attach.Link1);
+            var imageBase64 = DBManager.GetImageBase64(attach.Link);
             if (!string.IsNullOrEmpty(imageBase64))
                 return GetImageSourceBase64(imageBase64);
 

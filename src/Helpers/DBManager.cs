@@ -112,7 +112,7 @@ namespace MistaksInHaramin.Helpers
                     ImageBase64 = item.Value<string>("base64"),
                 };
 
-                // The thumbnail is stored under its own link, which is the ThumbnailLink1 that
+                // The thumbnail is stored under its own link, which is the ThumbnailLink that
                 // later lookups use.
                 var thumbEntity = new ThumbEntity()
                 {

@@ -212,7 +212,7 @@ namespace MistaksInHaramin.Models
             var attachments = Post.Content.ar.Attachments;
             if (attachments != null && attachments.Any())
             {
-                return CashImageHelper.GetImageSourceForWebview(attachments.Find(x=> !x.Link1.ToUpper().Contains("MAP_")));
+                return CashImageHelper.GetImageSourceForWebview(attachments.Find(x=> !x.Link.ToUpper().Contains("MAP_")));
             }
             return null;
         }

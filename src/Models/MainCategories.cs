@@ -76,12 +76,12 @@ namespace MistaksInHaramin.Models
         /// be non-null for those checks.
         /// </summary>
         [JsonProperty("link")]
-        public string Link1 { get; set; }
+        public string Link { get; set; }
         [JsonProperty("base64")]
         public string LinkBase64 { get; set; }
 
         [JsonProperty("thumbnailLink")]
-        public string ThumbnailLink1 { get; set; }
+        public string ThumbnailLink { get; set; }
         [JsonProperty("thumbnailBase64")]
         public string ThumbnailLinkBase64 { get; set; }
     }

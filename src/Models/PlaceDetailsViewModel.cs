@@ -247,7 +247,7 @@ namespace MistaksInHaramin.Models
             if (attachments != null && attachments.Any())
             {
                 // Map images are the attachments whose link contains "MAP_", in any case.
-                var attach = attachments.Find(x => x.Link1.ToUpper().Contains("MAP_"));
+                var attach = attachments.Find(x => x.Link.ToUpper().Contains("MAP_"));
                 if (attach == null)
                     return null;
                 return CashImageHelper.GetImageSource(attach, PostType.Place);
@@ -262,7 +262,7 @@ namespace MistaksInHaramin.Models
             {
                 // The reverse of GetMapImageSource: it takes the first attachment that is not a
                 // map.
-                var attach = attachments.Find(x => !x.Link1.ToUpper().Contains("MAP_"));
+                var attach = attachments.Find(x => !x.Link.ToUpper().Contains("MAP_"));
                 if (attach == null)
                     return null;
                 return CashImageHelper.GetImageSource(attach, PostType.Place);

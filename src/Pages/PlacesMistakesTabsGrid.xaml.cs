@@ -54,9 +54,9 @@ namespace MistaksInHaramin.Pages
                 var ar = place.Content.ar.Attachments;
                 // Prefer an attachment with a thumbnail link that does not mention "map"; if none
                 // has one, fall back to the first. An empty list yields null and the default image.
-                var pos = ar.FirstOrDefault(x=>x.ThumbnailLink1?.ToLower().Contains("map") == false) ?? ar.FirstOrDefault();
+                var pos = ar.FirstOrDefault(x=>x.ThumbnailLink?.ToLower().Contains("map") == false) ?? ar.FirstOrDefault();
              
-                var image = pos == null || string.IsNullOrEmpty(pos.ThumbnailLink1) ? "default_blank_image.png" : CashImageHelper.GetImageSource(pos, PostType.Place, true, true);
+                var image = pos == null || string.IsNullOrEmpty(pos.ThumbnailLink) ? "default_blank_image.png" : CashImageHelper.GetImageSource(pos, PostType.Place, true, true);
 
                 var placeGrid = new PlaceGrid(place.Content.ar.Title, image,widthHalf);
               
