@@ -15,11 +15,11 @@ namespace MistaksInHaramin.CustomControl
         public DetailRowCategoryGrid(Post post, BasicLayout page)
         {
             // Description shows the Arabic text shortened by CutString(40).
-            string location = post.Content.ar.CurrentDescription.CutString(40);
+            string description = post.Content.ar.CurrentDescription.CutString(40);
             ViewModel = new DetailRowViewModel()
             {
                 Title = post.Content.ar.Title,
-                Description = location,
+                Description = description,
                 Image = ResourceHelper.GetPostIconForDetailRow(post)
             };
 

@@ -119,20 +119,20 @@ namespace MistaksInHaramin.Helpers
 
                 if (data.Updated.Count > 0)
                 {
-                    foreach (var newthing in data.Updated)
+                    foreach (var updatedPost in data.Updated)
                     {
-                        var oldthing = App.Data.Data.Find(x => x.Id.Equals(newthing.Id));
-                        App.Data.Data.Remove(oldthing);
-                        App.Data.Data.Add(newthing);
+                        var oldPost = App.Data.Data.Find(x => x.Id.Equals(updatedPost.Id));
+                        App.Data.Data.Remove(oldPost);
+                        App.Data.Data.Add(updatedPost);
                     }
                     isUpdated = true;
                 }
                 if (data.Deleted.Count > 0)
                 {
-                    foreach (var newthing in data.Deleted)
+                    foreach (var deletedPost in data.Deleted)
                     {
-                        var oldthing = App.Data.Data.Find(x => x.Id.Equals(newthing.Id));
-                        App.Data.Data.Remove(oldthing);
+                        var oldPost = App.Data.Data.Find(x => x.Id.Equals(deletedPost.Id));
+                        App.Data.Data.Remove(oldPost);
                     }
                     isUpdated = true;
 

@@ -28,7 +28,7 @@ namespace MistaksInHaramin.Pages
 			// With no App.Data both lists stay empty and the tabs show nothing.
 			if (App.Data != null) {
 				/// put all mistaks em form data
-				IEnumerable<Post> list = App.Data.Data.Where (x => (x.Content != null)
+				IEnumerable<Post> makkaPosts = App.Data.Data.Where (x => (x.Content != null)
 				                                             && (x.Type == type)
 				                                             && (x.Taxonomies.Area.Contains (App.Makka.Id)));
 
@@ -37,10 +37,10 @@ namespace MistaksInHaramin.Pages
 				// aligned the same way.
 				bool white = true;
 				int count = 0;
-				foreach (Post list1 in list) {
+				foreach (Post post in makkaPosts) {
 					// Each post goes into column 0 at the next row index, so rows stack in the
 					// order the filter returns them.
-					gridMistakesMakaTab.Children.Add (new DetailRowCategoryGrid (list1,page) {
+					gridMistakesMakaTab.Children.Add (new DetailRowCategoryGrid (post,page) {
 						BackgroundColor = white ? Color.White : BriretecSpecialDesigen.BriretecWhite
 					}, 0, count++);
 					white = !white;
@@ -48,15 +48,15 @@ namespace MistaksInHaramin.Pages
 
 
 
-				IEnumerable<Post> list12 = App.Data.Data.Where (x => (x.Content != null)
+				IEnumerable<Post> madinaPosts = App.Data.Data.Where (x => (x.Content != null)
 				                                                && (x.Type == type)
 				                                                && (x.Taxonomies.Area.Contains (App.Madina.Id)));
 
 				white = true;
 				count = 0;
-				foreach (Post list1 in list12) {
+				foreach (Post post in madinaPosts) {
 
-					gridMistakesAlamdinaTab.Children.Add (new DetailRowCategoryGrid (list1,page) {
+					gridMistakesAlamdinaTab.Children.Add (new DetailRowCategoryGrid (post,page) {
 						BackgroundColor = white ? Color.White : BriretecSpecialDesigen.BriretecWhite
 					}, 0, count++);
 					white = !white;

@@ -51,12 +51,12 @@ namespace MistaksInHaramin.Pages
 
             foreach (var place in places)
             {
-                var ar = place.Content.ar.Attachments;
+                var attachments = place.Content.ar.Attachments;
                 // Prefer an attachment with a thumbnail link that does not mention "map"; if none
                 // has one, fall back to the first. An empty list yields null and the default image.
-                var pos = ar.FirstOrDefault(x=>x.ThumbnailLink?.ToLower().Contains("map") == false) ?? ar.FirstOrDefault();
+                var attachment = attachments.FirstOrDefault(x=>x.ThumbnailLink?.ToLower().Contains("map") == false) ?? attachments.FirstOrDefault();
              
-                var image = pos == null || string.IsNullOrEmpty(pos.ThumbnailLink) ? "default_blank_image.png" : CashImageHelper.GetImageSource(pos, PostType.Place, true, true);
+                var image = attachment == null || string.IsNullOrEmpty(attachment.ThumbnailLink) ? "default_blank_image.png" : CashImageHelper.GetImageSource(attachment, PostType.Place, true, true);
 
                 var placeGrid = new PlaceGrid(place.Content.ar.Title, image,widthHalf);
               
@@ -98,11 +98,11 @@ namespace MistaksInHaramin.Pages
         }
         private void initMestakes(BasicLayout page)
         {
-            var cat = App.Categroies.CategoryList
-           .Where(x => x.Type == "category" && x.Contents != null && x.AnyPlaceInCagegory(Area.Id)).OrderBy(gb => gb.Order).ToList();
+            var categories = App.Categroies.CategoryList
+           .Where(x => x.Type == "category" && x.Contents != null && x.AnyPlaceInCagegory(Area.Id)).OrderBy(x => x.Order).ToList();
             var pic = "x_icon_clear_green.png";
             var isAlternetBackground = false;
-            foreach (var item in cat)
+            foreach (var item in categories)
             {
                 stackMistakes.Children.Add(new DetailRowMistakeGrid(item.Contents.ar.Title, pic, item, Area, page)
                 {

@@ -32,12 +32,12 @@ namespace MistaksInHaramin.Pages
       if (result.Count > 0)
       {
         resultLable.Text = string.Format(Resx.AppResources.SearchResultsCount + " {0}", result.Count.ToString());
-        var isIt = true;
+        var white = true;
         foreach (var item in result)
         {
           // Rows alternate white and BriretecWhite, starting with white.
-          ResultStackLayout.Children.Add(new CustomControl.DetailRowCategoryGrid(item, parentPage) { BackgroundColor = (isIt ? Color.White : BriretecSpecialDesigen.BriretecWhite) });
-          isIt = !isIt;
+          ResultStackLayout.Children.Add(new CustomControl.DetailRowCategoryGrid(item, parentPage) { BackgroundColor = (white ? Color.White : BriretecSpecialDesigen.BriretecWhite) });
+          white = !white;
         }
 
         return;
