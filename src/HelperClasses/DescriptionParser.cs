@@ -84,8 +84,7 @@ namespace MistaksInHaramin.HelperClasses
             var listOfSpan = new List<Span>();
             foreach (var item in des)
             {
-                var format = item.Key;
-                switch (format)
+                switch (item.Key)
                 {
                     case DescriptionFormat.Hadith:
                         listOfSpan.Add(

@@ -30,8 +30,7 @@ namespace MistaksInHaramin.HelperClasses
 
         public static void RemoveFromFavorite(int id)
         {
-            var unfavoriteitem = FavoritList;
-            var newList = unfavoriteitem.Where(x => x != id);
+            var newList = FavoritList.Where(x => x != id);
             Settings.Favorite = string.Join(";", newList) + ";";
         }
 

@@ -69,10 +69,9 @@ namespace MistaksInHaramin.Helpers
 
             if (isThumb)
             {
-                ImageSource val = "default_blank_image.png";
-                // TryGetValue overwrites val with null on a miss, so the initial placeholder is
-                // lost and the next line restores it.
-                ThumbsDictionary.TryGetValue(attachment.ThumbnailLink ?? "", out val);
+                // TryGetValue gives null on a miss, and the next line puts the placeholder in its
+                // place.
+                ThumbsDictionary.TryGetValue(attachment.ThumbnailLink ?? "", out ImageSource val);
                 return val != null ? val : "default_blank_image.png";
             }
 
@@ -134,8 +133,7 @@ namespace MistaksInHaramin.Helpers
             {
                
 
-                ImageSource val = "default_blank_image.png";
-                ThumbsDictionary.TryGetValue(attach.ThumbnailLink ?? "", out val);
+                ThumbsDictionary.TryGetValue(attach.ThumbnailLink ?? "", out ImageSource val);
                 return val!=null? val : "default_blank_image.png";
             }
 

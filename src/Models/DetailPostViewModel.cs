@@ -179,8 +179,7 @@ namespace MistaksInHaramin.Models
                                               </div>
                                           </body>
                                         </html>", Description, imagesrcDiv, Title,Helpers.ResourceHelper.GetIconForDetailPage(Post));
-            var webSource = new HtmlWebViewSource { Html = html };
-            return webSource;
+            return new HtmlWebViewSource { Html = html };
         }
 
         public string GetImageForWebview()

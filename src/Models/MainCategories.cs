@@ -168,7 +168,7 @@ namespace MistaksInHaramin.Models
                 return false;
 
             var content = obj as Content;
-            if ((object)content == null)
+            if (content == null)
                 return false;
 
             return Equals(content);
@@ -176,7 +176,7 @@ namespace MistaksInHaramin.Models
 
         public bool Equals(Content other)
         {
-            if ((object)other == null)
+            if (other == null)
                 return false;
 
             return string.Equals(Title, other.Title);

@@ -87,14 +87,14 @@ namespace MistaksInHaramin.Pages
                     if (post != null)
                     {
                         sOut.Children.Add(new DetailRowFavoriteGrid(post,this, 
-                            new System.Action(()=>
+                            ()=>
                             {
                                 // The whole page is rebuilt rather than one row removed, so the
                                 // colours alternate again and the empty notice shows after the
                                 // last removal.
                                 Favorite.RemoveFromFavorite(post.Id);
                                 this.FillFovrite();
-                            }))
+                            })
                             {
                                 BackgroundColor = (isOneCOlor) ? Color.White : BriretecSpecialDesigen.BriretecWhite
                             });

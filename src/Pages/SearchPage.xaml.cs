@@ -25,10 +25,9 @@ namespace MistaksInHaramin.Pages
 
     public void Search(string serachText)
     {
-      var result = new System.Collections.Generic.List<Models.Post>();
       // Posts with a null content, Arabic block or title are skipped; matching is a case-sensitive
       // substring test.
-      result = App.Data.Data.FindAll(x => x?.Content?.ar?.Title != null && x.Content.ar.Title.Contains(serachText));
+      var result = App.Data.Data.FindAll(x => x?.Content?.ar?.Title != null && x.Content.ar.Title.Contains(serachText));
       if (result.Count > 0)
       {
         resultLable.Text = string.Format(Resx.AppResources.SearchResultsCount + " {0}", result.Count.ToString());
