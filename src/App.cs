@@ -98,9 +98,9 @@ namespace MistaksInHaramin
             // Makka and Madina are passed as they stand here, so they must already be set.
             MakkaPage = new PlacesMistakesTabsPage(Makka);
             MadinaPage = new PlacesMistakesTabsPage(Madina);
-            AzkarPage = new CategoryMistakesPage("azkar", "الأذكار");
-            FadaalPage = new CategoryMistakesPage("virtue", "الفضائل");
-            AhkamPage = new CategoryMistakesPage("ahkam", "الأحكام");
+            AzkarPage = new CategoryMistakesPage(PostTypeKey.Azkar, "الأذكار");
+            FadaalPage = new CategoryMistakesPage(PostTypeKey.Virtue, "الفضائل");
+            AhkamPage = new CategoryMistakesPage(PostTypeKey.Ahkam, "الأحكام");
             PlaceDetailsPage = new PlaceDetailsPage();
             DetailPostPage = new DetailPostPage();
             // Runs last, only after every page exists.

@@ -18,7 +18,7 @@ namespace MistaksInHaramin
 		{
 			this.Title = title;
 			this.IconSource = iconSource;
-			this.BackColor = Color.FromHex("#0B6A62");
+			this.BackColor = BriretecSpecialDesigen.BriretecGreenNavBar;
 			this.TextColor = Color.White;
 			InitializeControls();
 		}

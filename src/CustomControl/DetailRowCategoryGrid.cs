@@ -50,7 +50,7 @@ namespace MistaksInHaramin.CustomControl
                 await this.ScaleTo(1.0, 50, Easing.CubicIn);
 
                 //the type of the item 
-                if(post.Type == "place")
+                if(post.Type == PostTypeKey.Place)
                 {
                     //go to new page with post dertermined by its choice
                     //placed inside thread controller, to better functional run in the main thread.

@@ -42,7 +42,7 @@ namespace MistaksInHaramin.CustomControl
 		        Device.BeginInvokeOnMainThread(async () =>
 		        {
                     App.SetNotBack();
-                    if (post.Type == "place")
+                    if (post.Type == PostTypeKey.Place)
 		            {
 		                // The current page is popped before the detail page is pushed, so the
 		                // detail page replaces it on the stack.

@@ -28,7 +28,7 @@ namespace MistaksInHaramin.Helpers
                 // something displayable.
                 if (string.IsNullOrEmpty(item.ImageThumbBase64))
                 {
-                    imageSource = "default_blank_image.png";
+                    imageSource = ResourceHelper.DEFAULT_NONE_IMAGE;
                 }
                 else
                 {
@@ -63,7 +63,7 @@ namespace MistaksInHaramin.Helpers
 
         public static ImageSource GetImageSource(Attachment attachment, PostType type, bool isThumb = false, bool withPlaceholder = false)
         {
-            string image = withPlaceholder ? "default_blank_image.png" : null;
+            string image = withPlaceholder ? ResourceHelper.DEFAULT_NONE_IMAGE : null;
             if (attachment == null)
                 return image;
 
@@ -72,7 +72,7 @@ namespace MistaksInHaramin.Helpers
                 // TryGetValue gives null on a miss, and the next line puts the placeholder in its
                 // place.
                 ThumbsDictionary.TryGetValue(attachment.ThumbnailLink ?? "", out ImageSource val);
-                return val != null ? val : "default_blank_image.png";
+                return val != null ? val : ResourceHelper.DEFAULT_NONE_IMAGE;
             }
 
             // Full images are read from the database on every call; only thumbs are held in
@@ -87,7 +87,7 @@ namespace MistaksInHaramin.Helpers
         public static string GetImageSourceForWebview(Attachment attachment, bool isThumb = false, bool withPlaceholder = false)
         {
             // Returns an empty string rather than null here, so the page gets a string either way.
-            string placeholderImage = withPlaceholder ? "default_blank_image.png" : "";
+            string placeholderImage = withPlaceholder ? ResourceHelper.DEFAULT_NONE_IMAGE : "";
             if (attachment == null)
                 return placeholderImage;
 
@@ -125,7 +125,7 @@ namespace MistaksInHaramin.Helpers
             if (attach == null) //if there is no attach or the attach file not for Makka nor madinah
                 attach = cat.Attachments?.FirstOrDefault();
 
-            string image = withPlaceholder ? "default_blank_image.png" : null;
+            string image = withPlaceholder ? ResourceHelper.DEFAULT_NONE_IMAGE : null;
             if (attach == null)
                 return image;
 
@@ -134,7 +134,7 @@ namespace MistaksInHaramin.Helpers
                
 
                 ThumbsDictionary.TryGetValue(attach.ThumbnailLink ?? "", out ImageSource val);
-                return val!=null? val : "default_blank_image.png";
+                return val!=null? val : ResourceHelper.DEFAULT_NONE_IMAGE;
             }
 
             var imageBase64 = DBManager.GetImageBase64(attach.Link);

@@ -45,7 +45,7 @@ namespace MistaksInHaramin.Helpers
                 case PostTypeKey.Ahkam:
                     return "ahkam_icon_green.png";
                 case PostTypeKey.Azkar:
-                    return "hands_icon_clear_green.png";
+                    return AZKAR_ICON_URI;
                 case PostTypeKey.Place:
                     return "location_icon_green_bg.png";
                 case PostTypeKey.Virtue:

@@ -137,7 +137,7 @@ namespace MistaksInHaramin.Models
 
             // Fallback so the header background-image URL is never empty.
             if (string.IsNullOrEmpty(image))
-                image = "default_blank_image.png";
+                image = ResourceHelper.DEFAULT_NONE_IMAGE;
             var imagesrcDiv = string.Format(@"<div class='main-source-div' style='background-image:url({0})'></div>", image);
 
             // A clip replaces the image header. When offline it becomes a notice instead, since
@@ -186,7 +186,7 @@ namespace MistaksInHaramin.Models
         {
             // Video and Audio fall through and keep the blank image, because the clip is embedded
             // separately.
-            string imgHeader = "default_blank_image.png";
+            string imgHeader = ResourceHelper.DEFAULT_NONE_IMAGE;
 
             switch (DataType)
             {
@@ -195,7 +195,7 @@ namespace MistaksInHaramin.Models
 
                     break;
                 case DataType.None:
-                        imgHeader = "default_blank_image.png";
+                        imgHeader = ResourceHelper.DEFAULT_NONE_IMAGE;
                     break;
             }
             return imgHeader;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 
 using MistaksInHaramin.HelperClasses;
 using MistaksInHaramin.Helpers;
+using MistaksInHaramin.Pages;
 using MistaksInHaramin.Resx;
 
 using Xamarin.Forms;
@@ -124,10 +125,10 @@ namespace MistaksInHaramin.Models
         /// <summary>
         /// Sections are created once and cleared on each Init, so bindings keep the same instances.
         /// </summary>
-        public PlaceDetailsSection VirtueSection { get; set; } = new PlaceDetailsSection(AppResources.FeaturesAndVirtues, "vertues_icon_round_small.png", PlaceDetailsType.Virtue);
-        public PlaceDetailsSection AhkamSection { get; set; } = new PlaceDetailsSection(AppResources.AhkamAndRulesTitle, "book_icon_clear.png", PlaceDetailsType.Rules);
-        public PlaceDetailsSection MistakesSection { get; set; } = new PlaceDetailsSection(AppResources.MistakesOccurredTitle, "x_icon_clear.png", PlaceDetailsType.Mistakes);
-        public PlaceDetailsSection AzkarSection { get; set; } = new PlaceDetailsSection(AppResources.AzkarAndSupplicationsTitle, "hands_icon_clear.png", PlaceDetailsType.Supplications);
+        public PlaceDetailsSection VirtueSection { get; set; } = new PlaceDetailsSection(AppResources.FeaturesAndVirtues, PlaceDetailsPage.VIRTUE_ICON, PlaceDetailsType.Virtue);
+        public PlaceDetailsSection AhkamSection { get; set; } = new PlaceDetailsSection(AppResources.AhkamAndRulesTitle, PlaceDetailsPage.AHKAM_ICON, PlaceDetailsType.Rules);
+        public PlaceDetailsSection MistakesSection { get; set; } = new PlaceDetailsSection(AppResources.MistakesOccurredTitle, PlaceDetailsPage.MISTAKES_ICON, PlaceDetailsType.Mistakes);
+        public PlaceDetailsSection AzkarSection { get; set; } = new PlaceDetailsSection(AppResources.AzkarAndSupplicationsTitle, PlaceDetailsPage.AZKAR_ICON, PlaceDetailsType.Supplications);
 
         private string favoriteSource;
         public string FavoriteSource
@@ -222,18 +223,18 @@ namespace MistaksInHaramin.Models
                 {
                     // Virtue and ahkam rows hide their title, while mistake and azkar rows show
                     // it. Any other type is dropped.
-                    case "virtue":
+                    case PostTypeKey.Virtue:
                         detailRow.Title = null;
                         VirtueSection.Add(detailRow);
                         break;
-                    case "ahkam":
+                    case PostTypeKey.Ahkam:
                         detailRow.Title = null;
                         AhkamSection.Add(detailRow);
                         break;
-                    case "mistake":
+                    case PostTypeKey.Mistake:
                         MistakesSection.Add(detailRow);
                         break;
-                    case "azkar":
+                    case PostTypeKey.Azkar:
                         AzkarSection.Add(detailRow);
                         break;
                 }
@@ -282,9 +283,9 @@ namespace MistaksInHaramin.Models
 
         public void ShowImage()
         {
-            ImageButtonIcon = "detail_image_icon_orange.png";
-            MapButtonIcon = "map_icon_green_bg.png";
-            WebViewButtonIcon = "detail_video_icon_green.png";
+            ImageButtonIcon = PlaceDetailsPage.IMAGE_ORANGE_ICON;
+            MapButtonIcon = PlaceDetailsPage.MAP_ICON;
+            WebViewButtonIcon = PlaceDetailsPage.VIDEO_ICON;
             IsImage = true;
             IsMapCoordinate = false;
             IsWebView = false;
@@ -292,9 +293,9 @@ namespace MistaksInHaramin.Models
         }
         public void ShowMap()
         {
-            ImageButtonIcon = "image_icon_green_bg.png";
-            MapButtonIcon = "detail_map_icon_orange.png";
-            WebViewButtonIcon = "detail_video_icon_green.png";
+            ImageButtonIcon = PlaceDetailsPage.IMAGE_ICON;
+            MapButtonIcon = PlaceDetailsPage.MAP_ORANGE_ICON;
+            WebViewButtonIcon = PlaceDetailsPage.VIDEO_ICON;
             // IsImage stays true because the map picture shares the image view. The enlarge-map
             // button shows only when the place has coordinates.
             IsImage = true;
@@ -304,9 +305,9 @@ namespace MistaksInHaramin.Models
         }
         public void ShowVideo()
         {
-            ImageButtonIcon = "image_icon_green_bg.png";
-            MapButtonIcon = "map_icon_green_bg.png";
-            WebViewButtonIcon = "detail_video_icon_orange.png";
+            ImageButtonIcon = PlaceDetailsPage.IMAGE_ICON;
+            MapButtonIcon = PlaceDetailsPage.MAP_ICON;
+            WebViewButtonIcon = PlaceDetailsPage.VIDEO_ORANGE_ICON;
             // Image keeps its last value, and the visibility flags hide it while the clip shows.
             IsImage = false;
             IsMapCoordinate = false;

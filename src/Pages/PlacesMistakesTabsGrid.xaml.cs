@@ -46,7 +46,7 @@ namespace MistaksInHaramin.Pages
             int i = 0;
             // Only places with Arabic attachments tagged with this area are listed, sorted by
             // Order.
-            var places = App.Data.Data.Where(x => x.Content?.ar?.Attachments != null && x.Type == "place" && x.Taxonomies.Area.Any() && x.Taxonomies.Area.Contains(Area.Id)).OrderBy(x => x.Order);
+            var places = App.Data.Data.Where(x => x.Content?.ar?.Attachments != null && x.Type == PostTypeKey.Place && x.Taxonomies.Area.Any() && x.Taxonomies.Area.Contains(Area.Id)).OrderBy(x => x.Order);
             var widthHalf = (BriretecSpecialDesigen.PageWidth) / 2;
 
             foreach (var place in places)
@@ -56,7 +56,7 @@ namespace MistaksInHaramin.Pages
                 // has one, fall back to the first. An empty list yields null and the default image.
                 var attachment = attachments.FirstOrDefault(x=>x.ThumbnailLink?.ToLower().Contains("map") == false) ?? attachments.FirstOrDefault();
              
-                var image = attachment == null || string.IsNullOrEmpty(attachment.ThumbnailLink) ? "default_blank_image.png" : CashImageHelper.GetImageSource(attachment, PostType.Place, true, true);
+                var image = attachment == null || string.IsNullOrEmpty(attachment.ThumbnailLink) ? ResourceHelper.DEFAULT_NONE_IMAGE : CashImageHelper.GetImageSource(attachment, PostType.Place, true, true);
 
                 var placeGrid = new PlaceGrid(place.Content.ar.Title, image,widthHalf);
               
