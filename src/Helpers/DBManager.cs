@@ -51,11 +51,11 @@ namespace MistaksInHaramin.Helpers
 
         public static string GetImageBase64(string imageFileName)
         {
-            var cachedImage = DependencyService.Get<ISQLite>().GetConnection(ImageFileName); 
+            var imagesTabel = DependencyService.Get<ISQLite>().GetConnection(ImageFileName); 
                
-                cachedImage.CreateTable<ImageEntity>();
+                imagesTabel.CreateTable<ImageEntity>();
                 // The lookup matches ImageLink exactly; with duplicate links the first row wins.
-                return cachedImage.Table<ImageEntity>().FirstOrDefault(x=>x.ImageLink== imageFileName)?.ImageBase64;
+                return imagesTabel.Table<ImageEntity>().FirstOrDefault(x=>x.ImageLink== imageFileName)?.ImageBase64;
         }
 
         private static SQLiteConnection thumpTabel = null;

@@ -28,9 +28,9 @@ namespace MistaksInHaramin.Helpers
             }
         }
 
-        public static Language GetLanguage(string strSequence)
+        public static Language GetLanguage(string languageSetting)
         {
-            if (strSequence == "1")
+            if (languageSetting == "1")
                 return Language.English;
 
             return Language.Arabic;

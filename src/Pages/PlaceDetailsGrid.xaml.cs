@@ -68,9 +68,9 @@ namespace MistaksInHaramin.Pages
                 TitleIconStackLayout titleIconStackLayout = new TitleIconStackLayout(ViewModel.VirtueSection.Title, ViewModel.VirtueSection.Icon);
                 virtueStackLayout.Children.Add(titleIconStackLayout);
 
-                foreach (var desc in ViewModel.VirtueSection.DetailRows)
+                foreach (var detailRow in ViewModel.VirtueSection.DetailRows)
                 {
-                    virtueStackLayout.Children.Add(new DetailRowPlaceGrid(desc, page));
+                    virtueStackLayout.Children.Add(new DetailRowPlaceGrid(detailRow, page));
                 }
             }
             else
@@ -89,9 +89,9 @@ namespace MistaksInHaramin.Pages
                 TitleIconStackLayout titleIconStackLayout = new TitleIconStackLayout(ViewModel.AhkamSection.Title, ViewModel.AhkamSection.Icon);
                 ahkamStackLayout.Children.Add(titleIconStackLayout);
 
-                foreach (var desc in ViewModel.AhkamSection.DetailRows)
+                foreach (var detailRow in ViewModel.AhkamSection.DetailRows)
                 {
-                    ahkamStackLayout.Children.Add(new DetailRowPlaceGrid(desc, page));
+                    ahkamStackLayout.Children.Add(new DetailRowPlaceGrid(detailRow, page));
                 }
             }
             else
@@ -110,9 +110,9 @@ namespace MistaksInHaramin.Pages
                 TitleIconStackLayout titleIconStackLayout = new TitleIconStackLayout(ViewModel.MistakesSection.Title, ViewModel.MistakesSection.Icon);
                 mistakesStackLayout.Children.Add(titleIconStackLayout);
 
-                foreach (var desc in ViewModel.MistakesSection.DetailRows)
+                foreach (var detailRow in ViewModel.MistakesSection.DetailRows)
                 {
-                    mistakesStackLayout.Children.Add(new DetailRowPlaceGrid(desc, page));
+                    mistakesStackLayout.Children.Add(new DetailRowPlaceGrid(detailRow, page));
                 }
             }
             else
@@ -131,9 +131,9 @@ namespace MistaksInHaramin.Pages
                 TitleIconStackLayout titleIconStackLayout = new TitleIconStackLayout(ViewModel.AzkarSection.Title, ViewModel.AzkarSection.Icon);
                 azkarStackLayout.Children.Add(titleIconStackLayout);
 
-                foreach (var desc in ViewModel.AzkarSection.DetailRows)
+                foreach (var detailRow in ViewModel.AzkarSection.DetailRows)
                 {
-                    azkarStackLayout.Children.Add(new DetailRowPlaceGrid(desc, page));
+                    azkarStackLayout.Children.Add(new DetailRowPlaceGrid(detailRow, page));
                 }
             }
             else
